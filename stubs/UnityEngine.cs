@@ -130,12 +130,19 @@ namespace UnityEngine
 						yield return script;
 		}
 
-		public static void Frame ()
+		// Awake, then Start, once on each script of the active objects.
+		static void Wake ()
 		{
 			foreach (MonoBehaviour script in Live())
 				if (!script.awoken) { script.awoken = true; Call(script, "Awake", null); }
 			foreach (MonoBehaviour script in Live())
 				if (script.enabled && !script.started) { script.started = true; Call(script, "Start", null); }
+		}
+
+		// A loaded scene starts before the next frame's input, as in the engine.
+		public static void Frame ()
+		{
+			Wake();
 			foreach (MonoBehaviour script in Live())
 				if (script.enabled && script.started) Call(script, "Update", null);
 			foreach (Action due in waiting.ToList())
@@ -143,8 +150,10 @@ namespace UnityEngine
 			Time.now += Time.deltaTime;
 			frame++;
 			Input.EndFrame();
-			if (pending != null)
-				Load(pending);
+			if (pending == null)
+				return;
+			Load(pending);
+			Wake();
 		}
 
 		public static void Quit ()

@@ -39,5 +39,6 @@ public abstract class Play
 	}
 
 	protected static GameObject Object (string name) { return Scene.objects.Find(o => o.name == name); }
+	protected static bool Active (string name) { return Object(name).activeInHierarchy; }
 	protected static string Text (string name) { return ((TextMesh)Object(name).GetComponentInChildren(typeof(TextMesh))).text; }
 }

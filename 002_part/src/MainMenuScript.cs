@@ -4,6 +4,8 @@ public class MainMenuScript : MonoBehaviour
 {
     public GameObject rateButton;
     public GameObject privacyPolicy;
+    public GameObject playButton;
+    public GameObject storeButton;
 
     private bool RateUsDisabled = false;     //After rateUs is Clicked Disable RateUs option is false now.
 
@@ -44,10 +46,18 @@ public class MainMenuScript : MonoBehaviour
         // Both buttons must carry a DialogButton, or GetComponent returns null and Start throws.
         rateButton.GetComponent<DialogButton>().TouchDown_Click_Event += RateButton_OnClickListener;
         privacyPolicy.GetComponent<DialogButton>().TouchDown_Click_Event += PrivacyPolicyButtonClicked;
+        playButton.GetComponent<DialogButton>().TouchDown_Click_Event += PlayButton_OnClick;
+        storeButton.GetComponent<DialogButton>().TouchDown_Click_Event += StoreButton_OnClick;
     }
 
     void Awake()
     {
+        // The exit dialog lives in the Android activity.
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            exitClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            exitClassObject = exitClass.GetStatic<AndroidJavaObject>("currentActivity");
+        }
     }
 
     // Update is called once per frame
@@ -80,6 +90,16 @@ public class MainMenuScript : MonoBehaviour
         {
             Application.OpenURL(AdNetworkID_IOS.APP_STORE_URL);
         }
+    }
+
+    public void PlayButton_OnClick(GameObject sender)
+    {
+        Application.LoadLevel("Selection");
+    }
+
+    public void StoreButton_OnClick(GameObject sender)
+    {
+        Application.LoadLevel("Store");
     }
     #endregion
 }

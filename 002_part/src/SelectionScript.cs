@@ -51,6 +51,8 @@ public class SelectionScript : MonoBehaviour {
 
 		GameObject.Find("StartButton").GetComponent<DialogButton>().TouchDown_Click_Event += StartButton_OnClick;
 
+		insufficientCoins.GetComponent<DialogButton>().TouchDown_Click_Event += InsufficientCoins_OnClick;
+
 
 		PlayerPrefs.Save ();
 		totalCash=PlayerPrefs.GetInt("coins");
@@ -202,6 +204,11 @@ public class SelectionScript : MonoBehaviour {
 
 	}
 	
+	void InsufficientCoins_OnClick (GameObject sender)
+	{
+		insufficientCoins.SetActive (false);
+	}
+
 	void BackButton_OnClick (GameObject sender)
 	{
 

@@ -36,6 +36,8 @@ public class Store : MonoBehaviour,IGSSInAppPurchases
 		string productId = ProductIdPrefix() + "offer" + sender.GetComponent<DialogButton>().Tagging;
 
 		Debug.Log (productId + " Going For Purchase ");
+
+		InAppPurchases.Purchase (productId, this);
 		
 	}
 
