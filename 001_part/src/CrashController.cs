@@ -117,6 +117,8 @@ private Car car;
 			if(sound != null)
 				StartCoroutine(sound.Crash(intensity));
 			else Debug.Log("Sound Crash null");
+
+			SetHealth(CurrentHealth - MaxDamagePerHit * intensity);
 		
 		}
 

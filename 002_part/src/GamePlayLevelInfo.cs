@@ -91,6 +91,9 @@ public class GamePlayLevelInfo : MonoBehaviour {
 		
 		
 		SCar = GameObject.FindGameObjectWithTag ("Player");
+
+		SCar.SendMessage ("SetMinHealth", selectedLevelInfo.MinimumHealth);
+		SCar.SendMessage ("SetHealth", selectedLevelInfo.InitialHealth);
 		
 		directionalArrow = GameObject.FindGameObjectWithTag ("DirectionalArrow");
 		
