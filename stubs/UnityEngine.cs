@@ -41,7 +41,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
-		public void StartCoroutine (IEnumerator routine) { Scene.Step(this, routine); }
+		public void StartCoroutine (IEnumerator routine) { Scene.Step(routine); }
 		public void InvokeRepeating (string method, float time, float repeatRate) { Scene.Repeat(this, method, time, repeatRate); }
 		public static void print (object message) { Debug.Log(message); }
 	}
@@ -172,7 +172,7 @@ namespace UnityEngine
 		}
 
 		// Runs a coroutine up to its next yield, then waits for a frame or for its WaitForSeconds.
-		internal static void Step (MonoBehaviour script, IEnumerator routine)
+		internal static void Step (IEnumerator routine)
 		{
 			if (!routine.MoveNext())
 				return;
@@ -180,7 +180,7 @@ namespace UnityEngine
 			double at = wait == null ? 0 : Time.now + wait.seconds;
 			long after = frame;
 			Action resume = null;
-			resume = () => { if (frame > after && Due(at)) { waiting.Remove(resume); Step(script, routine); } };
+			resume = () => { if (frame > after && Due(at)) { waiting.Remove(resume); Step(routine); } };
 			waiting.Add(resume);
 		}
 

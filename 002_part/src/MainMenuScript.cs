@@ -43,7 +43,7 @@ public class MainMenuScript : MonoBehaviour
         // Screen.sleepTimeout is app-wide, so the screen stays awake after this menu is left too.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
-        // Both buttons must carry a DialogButton, or GetComponent returns null and Start throws.
+        // Each button must carry a DialogButton, or GetComponent returns null and Start throws.
         rateButton.GetComponent<DialogButton>().TouchDown_Click_Event += RateButton_OnClickListener;
         privacyPolicy.GetComponent<DialogButton>().TouchDown_Click_Event += PrivacyPolicyButtonClicked;
         playButton.GetComponent<DialogButton>().TouchDown_Click_Event += PlayButton_OnClick;
