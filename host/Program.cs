@@ -49,13 +49,14 @@ public static class Program
 				break;
 			case "trigger": Find(w[1]).SendMessage("OnTriggerEnter", Car().GetComponent<Collider>()); break;
 			case "crash":
-				Vector3 ahead = Car().transform.forward;
+				GameObject car = Car();
+				Vector3 ahead = car.transform.forward;
 				Collision hit = new Collision {
 					relativeVelocity = ahead * -float.Parse(w[1], CultureInfo.InvariantCulture),
-					contacts = new[] { new ContactPoint { point = Car().transform.position + ahead, normal = ahead * -1 } }
+					contacts = new[] { new ContactPoint { point = car.transform.position + ahead, normal = ahead * -1 } }
 				};
-				Car().SendMessage("OnCollisionEnter", hit);
-				Car().SendMessage("OnCollisionStay", hit);
+				car.SendMessage("OnCollisionEnter", hit);
+				car.SendMessage("OnCollisionStay", hit);
 				break;
 			case "leave": Car().SendMessage("OnCollisionExit", new Collision()); break;
 			case "send": Find(w[1]).SendMessage(w[2], w.Length > 3 ? w[3] : null); break;

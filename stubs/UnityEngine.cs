@@ -126,7 +126,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject o in objects.ToList())
 				foreach (MonoBehaviour script in o.components.OfType<MonoBehaviour>().ToList())
-					if (o.activeInHierarchy && objects.Contains(o))
+					if (o.activeInHierarchy)
 						yield return script;
 		}
 
