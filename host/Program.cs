@@ -41,6 +41,7 @@ public static class Program
 				fingers[w[1]] = new Touch { position = Find(w[1]).transform.position, phase = TouchPhase.Began };
 				Input.touches.Add(fingers[w[1]]);
 				break;
+			case "slide": fingers[w[1]].position = Find(w[2]).transform.position; fingers[w[1]].phase = TouchPhase.Moved; break;
 			case "release": fingers[w[1]].phase = TouchPhase.Ended; fingers.Remove(w[1]); break;
 			case "back": Input.keysUp.Add(KeyCode.Escape); break;
 			case "wait":

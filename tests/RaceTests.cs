@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -85,6 +87,11 @@ public class RaceTests : Play
 		Assert.Equal(new[] { false, false, false }, new[] { Engine.raceOn, Engine.breakOn, Engine.handBreakOn });
 		Assert.Equal(0.9f, Object("breakButton").transform.localScale.x);
 		Assert.Equal(-4.55f, Object("handBreakLever").transform.eulerAngles.z);
+		Do("press raceButton", "press LeftArrow", "wait 0.1", "release LeftArrow");
+		Assert.True(Engine.raceOn);
+		Do("slide raceButton points", "release raceButton");
+		Assert.False(Engine.raceOn);
+		Assert.Equal(0.9f, Object("raceButton").transform.localScale.x);
 	}
 
 	[Fact]
@@ -144,6 +151,12 @@ public class RaceTests : Play
 		Assert.Equal(0.58f, Car.audio.volume, 4);
 		Assert.Equal(1, Object("ElectricSparksB").GetComponent<ParticleEmitter>().emitted);
 		Assert.Equal(0.852f, Health, 4);
+		StringWriter shown = new StringWriter();
+		Console.SetOut(shown);
+		Scene.Loader = name => { Scenes.Build(name); Object("ElectricSparksB").name = "OtherSparks"; };
+		Scene.Start("LEVEL 1");
+		Assert.Contains("No Spark Effect Found", shown.ToString());
+		Assert.DoesNotContain("Exception", shown.ToString());
 	}
 
 	[Fact]

@@ -14,6 +14,7 @@ public class CrashController : MonoBehaviour {
 
 
 	public ParticleEmitter skidSmoke;
+	float skidSmokeMaxSize;
 	public bool IsColliding = true;
 
 private Car car;
@@ -30,6 +31,7 @@ private Car car;
 
 
 		SetupHitSparks();
+		if(skidSmoke != null) skidSmokeMaxSize = skidSmoke.maxSize;
 
 	}
 
@@ -86,7 +88,7 @@ private Car car;
 
 				skidSmoke.transform.position = contact.point;
 
-				skidSmoke.maxSize = skidSmoke.maxSize * scaledIntensity;
+				skidSmoke.maxSize = skidSmokeMaxSize * scaledIntensity;
 				skidSmoke.worldVelocity = collInfo.relativeVelocity;
 				skidSmoke.Emit();
 			}
@@ -131,7 +133,7 @@ private Car car;
 	public virtual void  SetupHitSparks (){
 		
 		
-		if(GameObject.Find("Spark"))
+		if(GameObject.Find("Spark") && GameObject.Find("ElectricSparksB"))
 		{
 			var hitSparks  = GameObject.Find("ElectricSparksB");
 			skidSmoke=(ParticleEmitter)hitSparks.GetComponentInChildren(typeof(ParticleEmitter));

@@ -114,13 +114,20 @@ public class Engine : MonoBehaviour
 
 
         RaycastHit hit;
+        // What the fingers still down are on, so a finger lifted off its button releases it below.
+        ArrayList held = new ArrayList();
+        bool touchEnded = false;
         for ( int i = 0; i < Input.touchCount; i++ )
         {
             touch = Input.GetTouch(i);
             ray = HudCamera.ScreenPointToRay(touch.position);
             hit = new RaycastHit();
+            if (touch.phase == TouchPhase.Ended && PlayerPrefs.GetInt("Paused") == 0)
+                touchEnded = true;
             if (Physics.Raycast(ray, out hit))
             {
+                if (touch.phase != TouchPhase.Ended)
+                    held.Add(hit.collider.gameObject);
                 int mIsPaused = PlayerPrefs.GetInt("Paused");
                 // While "Paused" is nonzero, no touch phase is handled, so the on flags keep
                 // whatever value they had.
@@ -137,6 +144,15 @@ public class Engine : MonoBehaviour
                         continousTouchFunctions(hit);
                 }
             }
+        }
+        if (touchEnded)
+        {
+            if (raceOn && !held.Contains(raceButton))
+                EndRance();
+            if (handBreakOn && !held.Contains(handBreak))
+                EndHandBreak();
+            if (breakOn && !held.Contains(breakButton))
+                EndBreak();
         }
 
         Ray mmray = new Ray();
