@@ -60,7 +60,6 @@ namespace UnityEngine
 			Scene.objects.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public void SetActive (bool value) { activeSelf = value; }

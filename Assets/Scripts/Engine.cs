@@ -49,7 +49,6 @@ public class Engine : MonoBehaviour
     {
         // Clears any "ReBorn" flag left in PlayerPrefs so the race starts with flipping available.
         PlayerPrefs.SetInt("ReBorn", 0);
-        int asd = PlayerPrefs.GetInt("coins");
         ReBornButton = GameObject.Find("ReBornButton");
         ReBornTimer = -1;
         gameObject.GetComponent<ArrowControls>().SetEnabled(true);
@@ -58,7 +57,6 @@ public class Engine : MonoBehaviour
         controller = GameObject.FindGameObjectWithTag("GamePlayController");
         mainCamera = GameObject.FindGameObjectWithTag("CarReerCamera");
         GameObject mesh = fuelMeter.transform.GetChild(0).gameObject;
-        int levelSelected = PlayerPrefs.GetInt("SelectedLevel");
         fuelMeterInitialScale = mesh.transform.localScale.y;
     }
 
@@ -80,17 +78,14 @@ public class Engine : MonoBehaviour
 
     public void Update()
     {
-        bool mT = true;
-
-        Touch touch = new Touch();
-        Ray ray = new Ray();
+        Touch touch;
+        Ray ray;
         GameObject obj = GameObject.FindGameObjectWithTag("Player");
-        Car carCS = null;
-        carCS = (Car)obj.GetComponent("Car");
+        Car carCS = obj.GetComponent<Car>();
         // Brake is checked after throttle, so holding both buttons leaves the gear at -1.
-        if( raceOn == mT )
+        if( raceOn )
             currentAutomaticGear = 1;
-        if( breakOn == mT )
+        if( breakOn )
             currentAutomaticGear = -1;
 
 
@@ -128,10 +123,10 @@ public class Engine : MonoBehaviour
             {
                 if (touch.phase != TouchPhase.Ended)
                     held.Add(hit.collider.gameObject);
-                int mIsPaused = PlayerPrefs.GetInt("Paused");
+                int isPaused = PlayerPrefs.GetInt("Paused");
                 // While "Paused" is nonzero, no touch phase is handled, so the on flags keep
                 // whatever value they had.
-                if (mIsPaused == 0)
+                if (isPaused == 0)
                 {
                     if (touch.phase == TouchPhase.Began)
                         touchBegainFunctions(hit);
@@ -155,38 +150,36 @@ public class Engine : MonoBehaviour
                 EndBreak();
         }
 
-        Ray mmray = new Ray();
-        mmray = HudCamera.ScreenPointToRay(Input.mousePosition);
+        Ray mouseRay = HudCamera.ScreenPointToRay(Input.mousePosition);
         // The mouse path runs through HudCamera on button release and is not gated by "Paused".
-        if (Physics.Raycast(mmray, out hit))
+        if (Physics.Raycast(mouseRay, out hit))
         {
-            if (Input.GetMouseButtonUp(0) == mT)
+            if (Input.GetMouseButtonUp(0))
                 BtnFunctions(hit);
         }
 
     }
 
-    public void touchBegainFunctions(RaycastHit mhit)
+    public void touchBegainFunctions(RaycastHit hit)
     {
     }
 
-    public void continousTouchFunctions(RaycastHit mhit)
+    public void continousTouchFunctions(RaycastHit hit)
     {
-        bool mT = true;
-        bool brekbttn = false;
-        bool mhndBrkBttn = false;
-        bool racebttn = false;
+        bool onBreakButton = false;
+        bool onHandBreakButton = false;
+        bool onRaceButton = false;
 
-        if (mhit.collider.gameObject == raceButton.gameObject)
-            racebttn = true;
-        if (mhit.collider.gameObject == handBreak.gameObject)
-            mhndBrkBttn = true;
-        if (mhit.collider.gameObject == breakButton.gameObject)
-            brekbttn = true;
+        if (hit.collider.gameObject == raceButton)
+            onRaceButton = true;
+        if (hit.collider.gameObject == handBreak)
+            onHandBreakButton = true;
+        if (hit.collider.gameObject == breakButton)
+            onBreakButton = true;
 
         // Each check also tests the flag, so a held finger starts the press tween once rather than
         // restarting it every frame.
-        if (racebttn == true && raceOn == false)
+        if (onRaceButton && !raceOn)
         {
             // 0.85 is the pressed size, and 0.9 is the released size set by the End*Anim methods.
             iTween.ScaleTo(raceButton, new Hashtable
@@ -197,7 +190,7 @@ public class Engine : MonoBehaviour
             });
             raceOn = true;
         }
-        if (mhndBrkBttn == true && handBreakOn == false)
+        if (onHandBreakButton && !handBreakOn)
         {
             Debug.Log("Hand Break");
             handBreakOn = true;
@@ -210,7 +203,7 @@ public class Engine : MonoBehaviour
 			    {"time",0.5f}
 		    });
         }
-        if (brekbttn == true && breakOn == false)
+        if (onBreakButton && !breakOn)
         {
             iTween.ScaleTo(breakButton, new Hashtable
             {
@@ -229,7 +222,7 @@ public class Engine : MonoBehaviour
     public void EndBreakAnim()
     {
         // The release animation runs only if the flag is still off.
-        if (breakOn == false)
+        if (!breakOn)
         {
             iTween.ScaleTo(breakButton, new Hashtable
             {
@@ -242,7 +235,7 @@ public class Engine : MonoBehaviour
 
     public void EndHandBreakAnim()
     {
-        if (handBreakOn == false)
+        if (!handBreakOn)
         {
             GameObject endObject = handBreak.transform.GetChild(0).gameObject;
             iTween.RotateTo(endObject, new Hashtable
@@ -255,7 +248,7 @@ public class Engine : MonoBehaviour
 
     public void EndRanceAnim()
     {
-        if (raceOn == false)
+        if (!raceOn)
         {
             iTween.ScaleTo(raceButton, new Hashtable
             {
@@ -287,27 +280,26 @@ public class Engine : MonoBehaviour
         raceOn = false;
         EndRanceAnim();
     }
-    public void touchEndFunctions(RaycastHit mhit)
+    public void touchEndFunctions(RaycastHit hit)
     {
-        bool mT = true;
-        bool brekbttn = false;
-        bool mhndBrkBttn = false;
-        bool racebttn = false;
-        if (mhit.collider.gameObject == pauseButton.gameObject)
+        bool onBreakButton = false;
+        bool onHandBreakButton = false;
+        bool onRaceButton = false;
+        if (hit.collider.gameObject == pauseButton)
             controller.SendMessage("ShowPause");
-        if (mhit.collider.gameObject == raceButton.gameObject)
-            racebttn = true;
-        if (mhit.collider.gameObject == handBreak.gameObject)
-            mhndBrkBttn = true;
-        if (mhit.collider.gameObject == breakButton.gameObject)
-            brekbttn = true;
+        if (hit.collider.gameObject == raceButton)
+            onRaceButton = true;
+        if (hit.collider.gameObject == handBreak)
+            onHandBreakButton = true;
+        if (hit.collider.gameObject == breakButton)
+            onBreakButton = true;
         // A flip is accepted only while the timer is exactly -1. It is only ever assigned -1
         // directly, so the float comparison holds. While the flip cooldown runs, touches ending on
         // this button fall through to the release branch instead.
-        if (mhit.collider.gameObject == ReBornButton.gameObject && ReBornTimer == -1)
+        if (hit.collider.gameObject == ReBornButton && ReBornTimer == -1)
         {
-            GameObject mObj = GameObject.FindGameObjectWithTag("Player");
-            mObj.SendMessage("FlipCar");
+            GameObject player = GameObject.FindGameObjectWithTag("Player");
+            player.SendMessage("FlipCar");
 
             Debug.Log("Debug Debug Debug");
             ReBornTimer = 0;
@@ -320,11 +312,11 @@ public class Engine : MonoBehaviour
         }
         else
         {
-            if (racebttn == mT)
+            if (onRaceButton)
                 EndRance();
-            if (mhndBrkBttn == mT)
+            if (onHandBreakButton)
                 EndHandBreak();
-            if (brekbttn == mT)
+            if (onBreakButton)
                 EndBreak();
 
         }
@@ -340,8 +332,8 @@ public class Engine : MonoBehaviour
 
     public void SetLap(int lapsComplete)
     {
-        GameObject ov = laps.transform.GetChild(0).gameObject;
-        var tm = (TextMesh) ov.gameObject.GetComponent(typeof (TextMesh));
+        GameObject textObject = laps.transform.GetChild(0).gameObject;
+        var tm = textObject.GetComponent<TextMesh>();
         // For example, 3 laps of 5 shows "Laps:3/5".
         tm.text = "Laps:" + lapsComplete + "/" + TotalLaps;
     }
@@ -377,23 +369,23 @@ public class Engine : MonoBehaviour
     public void SetPoints(float p)
     {
         totalPoints = (int)p;
-        GameObject ov = points.transform.GetChild(0).gameObject;
-        var tm = (TextMesh) ov.gameObject.GetComponent(typeof (TextMesh));
+        GameObject textObject = points.transform.GetChild(0).gameObject;
+        var tm = textObject.GetComponent<TextMesh>();
         tm.text = string.Empty + totalPoints;
     }
 
     public void SetTime(float t)
     {
-        GameObject ov = time.transform.GetChild(0).gameObject;
-        var tm = (TextMesh) ov.gameObject.GetComponent(typeof (TextMesh));
+        GameObject textObject = time.transform.GetChild(0).gameObject;
+        var tm = textObject.GetComponent<TextMesh>();
         tm.text = string.Empty + t;
     }
 
     public void SetCoinsString(string t)
     {
         Debug.Log("SetCoinsString() " + t);
-        GameObject ov = coin.transform.GetChild(0).gameObject;
-        var tm = (TextMesh) ov.gameObject.GetComponent(typeof (TextMesh));
+        GameObject textObject = coin.transform.GetChild(0).gameObject;
+        var tm = textObject.GetComponent<TextMesh>();
         tm.text = t;
     }
 
@@ -402,7 +394,7 @@ public class Engine : MonoBehaviour
         time.SetActive(false);
     }
 
-    public void BtnFunctions(RaycastHit mhit)
+    public void BtnFunctions(RaycastHit hit)
     {
     }
 }
