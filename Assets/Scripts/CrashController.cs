@@ -25,7 +25,7 @@ private Car car;
 
 		IsColliding = true;
 
-	sound = (SoundController)transform.GetComponent(typeof(SoundController));
+	sound = GetComponent<SoundController>();
 		if(sound == null) Debug.Log("Sound Controller is nukk");
 
 
@@ -164,8 +164,8 @@ private Car car;
 		// Strictly below, so health equal to MinHealth does not show game over.
 		if(CurrentHealth < MinHealth) //Death
 		{
-				var gamepC  = GameObject.FindWithTag("GamePlayController");
-				gamepC.SendMessage("ShowGameOver");
+				var gamePlayController  = GameObject.FindWithTag("GamePlayController");
+				gamePlayController.SendMessage("ShowGameOver");
 
 		}
 
@@ -173,13 +173,7 @@ private Car car;
 
 
 
-		GameObject carControl = null;
-		
-		
-		
-		
-		
-		carControl = GameObject.Find("CarControls");
+		GameObject carControl = GameObject.Find("CarControls");
 		// Sends the remaining share, e.g. 75 of 100 health sends 0.75.
 		carControl.SendMessage("ApplyDamagePercentage",CurrentHealth/MaxHealth);
 
@@ -191,7 +185,7 @@ private Car car;
 		
 		
 		
-		car = (Car)transform.GetComponent(typeof(Car));
+		car = GetComponent<Car>();
 	}
 
 }
