@@ -206,9 +206,9 @@ public class GamePlayLevelInfo : MonoBehaviour {
 			currentCheckPointIndexToTest = 0;
 		}
 		
-		CheckPointHandler currentCheckPoint2 = checkPoints[currentCheckPointIndexToTest].GetComponent<CheckPointHandler> ();
+		CheckPointHandler nextCheckPoint = checkPoints[currentCheckPointIndexToTest].GetComponent<CheckPointHandler> ();
 		
-		currentCheckPoint2.triggeredToTest = true;
+		nextCheckPoint.triggeredToTest = true;
 
 
 
@@ -219,12 +219,12 @@ public class GamePlayLevelInfo : MonoBehaviour {
 
 	public void UpdateLargeDirectionalArrowPosition()
 	{
-		CheckPointHandler currentCheckPoint2 = checkPoints[currentCheckPointIndexToTest].GetComponent<CheckPointHandler> ();
+		CheckPointHandler currentCheckPoint = checkPoints[currentCheckPointIndexToTest].GetComponent<CheckPointHandler> ();
 		GameObject directionalArrowCheckPoint = GameObject.Find ("DirectionalArrowCheckPoint");
 
-		directionalArrowCheckPoint.transform.position = currentCheckPoint2.transform.position;
+		directionalArrowCheckPoint.transform.position = currentCheckPoint.transform.position;
 
-		directionalArrowCheckPoint.transform.rotation =  currentCheckPoint2.transform.rotation;
+		directionalArrowCheckPoint.transform.rotation =  currentCheckPoint.transform.rotation;
 	
 	
 	}
@@ -241,7 +241,6 @@ public class GamePlayLevelInfo : MonoBehaviour {
 		
 		for (int i=0; i< checkPointsNumber;i++) {
 			
-			checkPoints[i] = null;
 			checkPoints[i] = checkPointContainer.transform .GetChild(i).gameObject;
 			CheckPointHandler checkPointHandler = checkPoints[i].GetComponent<CheckPointHandler>();
 			
