@@ -9,7 +9,7 @@ using Xunit;
 // and reads what the game printed.
 public abstract class Play
 {
-	readonly StringWriter output = new StringWriter();
+	protected readonly StringWriter output = new StringWriter();
 
 	protected Play ()
 	{

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -151,12 +149,11 @@ public class RaceTests : Play
 		Assert.Equal(0.58f, Car.audio.volume, 4);
 		Assert.Equal(1, Object("ElectricSparksB").GetComponent<ParticleEmitter>().emitted);
 		Assert.Equal(0.852f, Health, 4);
-		StringWriter shown = new StringWriter();
-		Console.SetOut(shown);
+		output.GetStringBuilder().Clear();
 		Scene.Loader = name => { Scenes.Build(name); Object("ElectricSparksB").name = "OtherSparks"; };
 		Scene.Start("LEVEL 1");
-		Assert.Contains("No Spark Effect Found", shown.ToString());
-		Assert.DoesNotContain("Exception", shown.ToString());
+		Assert.Contains("No Spark Effect Found", output.ToString());
+		Assert.DoesNotContain("Exception", output.ToString());
 	}
 
 	[Fact]
